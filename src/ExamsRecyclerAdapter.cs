@@ -30,6 +30,47 @@ using Console = System.Console;
 namespace Olevel_necta_exams
 {
     /// <summary>
+    /// Exam list adapter. Each row shows exams[i] with the one icon given for the year.
+    /// </summary>
+    class ExamsRecyclerAdapter : RecyclerView.Adapter
+    {
+        private string[] exams;
+        private int icon;
+
+        public event EventHandler<ExamsRecyclerAdapterClickEventArgs> ItemClick;
+        public event EventHandler<ExamsRecyclerAdapterClickEventArgs> ItemLongClick;
+
+        public ExamsRecyclerAdapter(string[] exams, int icon)
+        {
+            this.exams = exams;
+            this.icon = icon;
+        }
+        public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
+        {
+            View itemView = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.recyclerExams, parent, false);
+
+            ExamsRecyclerAdapterViewHolder vh = new ExamsRecyclerAdapterViewHolder(itemView, OnClick, OnLongClick);
+
+            return vh;
+        }
+
+        public override void OnBindViewHolder(RecyclerView.ViewHolder viewHolder, int position)
+        {
+            var holder = viewHolder as ExamsRecyclerAdapterViewHolder;
+            holder.TextView.Text = exams[position];
+            holder.ImageView.SetImageResource(icon);
+        }
+
+        public override int ItemCount
+        {
+            get { return exams.Length; }
+        }
+
+        void OnClick(ExamsRecyclerAdapterClickEventArgs args) => ItemClick?.Invoke(this, args);
+        void OnLongClick(ExamsRecyclerAdapterClickEventArgs args) => ItemLongClick?.Invoke(this, args);
+    }
+
+    /// <summary>
     /// Clicks report AdapterPosition when the tap happens, not the position captured at bind time,
     /// so rows stay correct after a list change.
     /// </summary>
