@@ -80,7 +80,13 @@ namespace Tests
             Assert.True(device.RunUntil(() => device.Top is MainActivity, 5000));
         }
 
-        protected void Wait(Func<bool> condition) => Assert.True(device.RunUntil(condition), Screen);
+        protected void Wait(Func<bool> condition)
+        {
+            if (!device.RunUntil(condition))
+            {
+                Assert.Fail(Screen);
+            }
+        }
 
         protected void Tap(string target)
         {
