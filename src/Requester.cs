@@ -366,6 +366,11 @@ namespace Olevel_necta_exams {
                 else {
                     var handler = new Handler(Looper.MainLooper);
                     handler.Post(() => {
+                        try {
+                            dialog.DismissAllowingStateLoss();
+                        }
+                        catch(Exception e1) {
+                        }
                         sharedPref = global::Android.App.Application.Context.GetSharedPreferences("sclick", FileCreationMode.Private);
                         editsharedPref = sharedPref.Edit();
                         editsharedPref.PutBoolean("sclick", true);
@@ -585,8 +590,8 @@ namespace Olevel_necta_exams {
 
         /// <summary>
         /// Asks the server for one paper of a subject and year. If an address comes back, it
-        /// downloads that paper through downloadMissedPaper, and an empty address shows "not
-        /// found".
+        /// downloads that paper through downloadMissedPaper, or through downloadinsertMissedPaper
+        /// when click is false, and an empty address shows "not found".
         /// </summary>
         public async void requestOneSubject(string subject_, string paperYear_, string address, string subjectAddress, string solnAddress, FetchDataDialog dialog , bool click) {
             this.click = click;
@@ -608,8 +613,14 @@ namespace Olevel_necta_exams {
                             paper_ = paper.Replace("../../../", "");
                             paperName = paper_.Replace("papers/" + subject_.ToLower() + "/uploads/", "");
                             // The paper column passed on is subjectAddress, so the completion
-                            // handler updates that same column.
-                            downloadMissedPaper(address + paper_ ,subject_, paperYear_, subjectAddress, paperName , solnAddress , dialog, click) ;
+                            // handler updates that same column, or inserts the row when click is
+                            // false because none exists yet.
+                            if(click) {
+                                downloadMissedPaper(address + paper_ ,subject_, paperYear_, subjectAddress, paperName , solnAddress , dialog, click) ;
+                            }
+                            else {
+                                downloadinsertMissedPaper(address + paper_, subject_, paperYear_, subjectAddress, paperName, solnAddress, dialog, click);
+                            }
                         }
                         else {
                             var handler = new Handler(Looper.MainLooper);
@@ -1000,13 +1011,13 @@ namespace Olevel_necta_exams {
 
                     database.subject = subject;
                     database.paperYear = year;
-                    // The file name is stored in paperAddress whichever paperColumn was given.
-                    // paperColumn only goes into the intent.
-                    database.paperAddress = paperName;
+                    // The file name is stored in the paper column that was asked for; the other
+                    // columns are stored empty.
+                    database.paperAddress = papercolumn == "paperAddress" ? paperName : "";
                     database.solnAddress = "";
-                    database.paper2rAddress = "";
+                    database.paper2rAddress = papercolumn == "paper2rAddress" ? paperName : "";
                     database.soln2rAddress = "";
-                    database.paper2aAddress = "";
+                    database.paper2aAddress = papercolumn == "paper2aAddress" ? paperName : "";
                     database.soln2aAddress = "";
                     // Insert returns the number of rows added, so 1 means the row was written.
                     dbResponse = db.Insert(database);

@@ -214,6 +214,10 @@ namespace Android.Host
         /// </summary>
         T Run<T>(Func<T> request)
         {
+            if (looper.IsCurrent)
+            {
+                return request();
+            }
             T result = default;
             Exception error = null;
             using var done = new ManualResetEventSlim();

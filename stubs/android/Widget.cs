@@ -128,7 +128,7 @@ namespace Android.Webkit
         }
 
         public WebSettings Settings { get; } = new WebSettings();
-        internal string Url { get; private set; }
+        public string Url { get; private set; }
 
         public void SetWebViewClient(WebViewClient client) => this.client = client;
 
