@@ -111,6 +111,42 @@ namespace Olevel_necta_exams
             //display ads
             AdView mAdView = FindViewById<AdView>(Resource.Id.adView);
             mAdView.LoadAd(new AdRequest.Builder().Build());
+
+            checkUpdate();
+        }
+
+        /// <summary>
+        /// Asks the server for the newest version and offers it when it differs from this one.
+        /// </summary>
+        private async void checkUpdate()
+        {
+            object[] app = await new Requester(this).RequestAppVersion(null, address);
+            if (app != null && app.Length > 0)
+            {
+                dynamic latest = app[0];
+                version = (string)latest.version;
+                message = (string)latest.message;
+                link = (string)latest.link;
+                if (version != PackageManager.GetPackageInfo(PackageName, 0).VersionName)
+                {
+                    UpdateDialog.newInstance(version, message);
+                    dialog = new UpdateDialog();
+                    dialog.Show(SupportFragmentManager.BeginTransaction(), "update");
+                    dialog.onClick += Update_onClick;
+                }
+            }
+        }
+
+        private void Update_onClick(object sender, UpdateApp e)
+        {
+            if (e.action == "update")
+            {
+                StartActivity(new Intent(Intent.ActionView, Uri.Parse(link)));
+            }
+            else
+            {
+                dialog.Dismiss();
+            }
         }
 
         /// <summary>
@@ -300,6 +336,11 @@ namespace Olevel_necta_exams
                 drawerLayout.CloseDrawer(GravityCompat.Start);
                 Intent intent = new Intent(this, typeof(StudyingTipsActivity));
                 StartActivity(intent);
+            }
+            else if (id == Resource.Id.num3)
+            {
+                drawerLayout.CloseDrawer(GravityCompat.Start);
+                StartActivity(new Intent(this, typeof(readmeActivity)));
             }
             // The item is forwarded to the options handler, which also opens the drawer when it
             // matches the Home id.

@@ -153,6 +153,7 @@ namespace Olevel_necta_exams
             public const int nav_view = 2131296282;
             public const int no = 2131296283;
             public const int num2 = 2131296284;
+            public const int num3 = 2131296311;
             public const int offer_img = 2131296285;
             public const int paperYears = 2131296286;
             public const int pdfview = 2131296287;

@@ -26,6 +26,10 @@ namespace Android.Content
 
         public string GetString(int resId) => ResourceTable.String(resId);
 
+        public string PackageName => ResourceTable.Manifest("package");
+
+        public Android.Content.PM.PackageManager PackageManager => new Android.Content.PM.PackageManager();
+
         public virtual void StartActivity(Intent intent) => Device.Current.StartActivity(intent);
     }
 
@@ -198,6 +202,24 @@ namespace Android.Content
 
 namespace Android.Content.PM
 {
+    public enum PackageInfoFlags
+    {
+        Activities = 1
+    }
+
+    public class PackageInfo
+    {
+        public string VersionName { get; internal set; }
+    }
+
+    /// <summary>
+    /// Knows this one app, from its AndroidManifest.xml.
+    /// </summary>
+    public class PackageManager
+    {
+        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => new PackageInfo { VersionName = ResourceTable.Manifest("versionName") };
+    }
+
     public enum ScreenOrientation
     {
         Unspecified = -1,

@@ -83,6 +83,8 @@ namespace Android.Host
             return XDocument.Load(path);
         }
 
+        internal static string Manifest(string attribute) => (string)XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Properties", "AndroidManifest.xml")).Root.Attributes().First(a => a.Name.LocalName == attribute);
+
         internal static string String(int id)
         {
             string name = Name("String", id);
