@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Android.Webkit;
@@ -60,6 +61,7 @@ namespace Tests
             Assert.Contains("Tab \"2017 PHYSICS EXAM\" (selected)", Screen);
             Assert.Contains("Tab \"MARKING\\nSCHEMES\"", Screen);
             Assert.Equal("file:///android_asset/web/viewer.html?file=file:///" + Folder + "/p17.pdf", Loaded("readPaperWebView"));
+            Assert.Contains("WebView readPaperWebView showing file://" + AppContext.BaseDirectory + "Assets/web/viewer.html?file=file:///" + Folder + "/p17.pdf", Screen);
             Assert.True(File.Exists(Path.Combine(Folder, "p17.pdf")));
             Assert.Equal("p17.pdf", Row("PHYSICS", "2017").paperAddress);
             Back<DetailsActivity>();

@@ -151,7 +151,7 @@ namespace Android.Webkit
             {
                 return "page not available: " + Url;
             }
-            return "showing " + parts[0] + (file != null ? " with the file " + file : "");
+            return "showing file://" + page + (file != null ? "?file=" + parts[1] : "");
         }
     }
 }
