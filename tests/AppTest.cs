@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using Android.Host;
 using Newtonsoft.Json.Linq;
 using Olevel_necta_exams;
+using SQLite;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -72,6 +73,19 @@ namespace Tests
         }
 
         protected string Screen => device.Screen();
+
+        protected Database[] Rows(string subject)
+        {
+            using var db = new SQLiteConnection(Path.Combine(device.DataFolder, "Documents", "Olevel.db"));
+            return db.Query<Database>("SELECT * FROM papers WHERE subject=? ORDER BY paperYear DESC", subject).ToArray();
+        }
+
+        protected void OpenSubjects()
+        {
+            Launch();
+            Tap("fab");
+            Wait(() => device.Top is HomeActivity);
+        }
 
         protected void Launch(bool ads = false)
         {

@@ -4,7 +4,6 @@ using System.Linq;
 using Android.Webkit;
 using Newtonsoft.Json.Linq;
 using Olevel_necta_exams;
-using SQLite;
 using Xunit;
 
 namespace Tests
@@ -20,17 +19,11 @@ namespace Tests
 
         string Folder => Path.Combine(device.DataFolder, "Documents", "O-Level Necta Exams");
 
-        Database Row(string subject, string year)
-        {
-            using var db = new SQLiteConnection(Path.Combine(device.DataFolder, "Documents", "Olevel.db"));
-            return db.Query<Database>("SELECT * FROM papers WHERE subject=? AND paperYear=?", subject, year).SingleOrDefault();
-        }
+        Database Row(string subject, string year) => Rows(subject).SingleOrDefault(r => r.paperYear == year);
 
         void OpenYear(string subject, string year, bool ads = false)
         {
-            Launch();
-            Tap("fab");
-            Wait(() => device.Top is HomeActivity);
+            OpenSubjects();
             device.AdsFill = ads;
             Tap(subject);
             Wait(() => device.Top is DetailsActivity);

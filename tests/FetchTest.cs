@@ -1,8 +1,6 @@
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Olevel_necta_exams;
-using SQLite;
 using Xunit;
 
 namespace Tests
@@ -15,19 +13,6 @@ namespace Tests
                 'physics': [{'paperYear': '2017', 'paperAddress': 'p17.pdf', 'solnAddress': 's17.pdf', 'paper2rAddress': 'p17r.pdf'}, {'paperYear': '2016'}],
                 'chemistry': [{'paperYear': '2015', 'paperAddress': 'c15.pdf'}],
                 'mathematics': [{'paperYear': '2015', 'paperAddress': 'm15.pdf'}]}"), "1.0");
-        }
-
-        Database[] Rows(string subject)
-        {
-            using var db = new SQLiteConnection(Path.Combine(device.DataFolder, "Documents", "Olevel.db"));
-            return db.Query<Database>("SELECT * FROM papers WHERE subject=? ORDER BY paperYear DESC", subject).ToArray();
-        }
-
-        void OpenSubjects()
-        {
-            Launch();
-            Tap("fab");
-            Wait(() => device.Top is HomeActivity);
         }
 
         [Fact]
