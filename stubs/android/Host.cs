@@ -398,8 +398,8 @@ namespace Android.Host
             while (DateTime.UtcNow < end)
             {
                 RunUntilIdle(milliseconds);
-                string now = Run(() => Draw() + notices.Count + (Top?.Dialogs.LastOrDefault()?.Dialog.Cancelable == false));
-                if (now == last && !now.EndsWith("True"))
+                string now = Run(() => Draw() + notices.Count);
+                if (now == last && Run(() => Top?.Dialogs.LastOrDefault()?.Dialog.Cancelable != false))
                 {
                     return;
                 }
