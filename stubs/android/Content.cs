@@ -1,7 +1,6 @@
 // Stand-in for Android.Content, Android.Net and Android.App's application context.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Android.Host;
 using Android.OS;
 

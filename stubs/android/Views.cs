@@ -211,9 +211,9 @@ namespace Android.Views
         internal bool HasContent;
 
         public WindowManagerLayoutParams Attributes { get; } = new WindowManagerLayoutParams();
-        internal WindowManagerFlags Flags { get; private set; }
-
-        public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
+        public void AddFlags(WindowManagerFlags flags)
+        {
+        }
 
         public bool RequestFeature(WindowFeatures featureId)
         {
