@@ -102,6 +102,7 @@ namespace Olevel_necta_exams {
         public async Task<object[]> RequestAppVersion(ProgressBar progress, string address) {
 
             client = new HttpClient();
+            json = null;
             try {
                 HttpResponseMessage respo = await client.GetAsync(address + "/api/?version=");
                 if(respo.IsSuccessStatusCode) {
@@ -113,13 +114,13 @@ namespace Olevel_necta_exams {
             }
             catch(Exception ex) {
                 // The dialog field may still be unset when this runs, so dismissing it can throw;
-                // the toast in the inner catch then shows the original error.
+                // the toast then shows the original error either way.
                 try { 
                     dialog.DismissAllowingStateLoss();
                 }
                 catch(Exception e) {
-                      Toast.MakeText(context, ex.Message.ToString(), ToastLength.Long).Show();
                 }
+                Toast.MakeText(context, ex.Message.ToString(), ToastLength.Long).Show();
             }
             return json;
         }
@@ -136,6 +137,7 @@ namespace Olevel_necta_exams {
                 // The subject is lower-cased in the query, and the same lower-cased form is used
                 // to strip the upload prefix from file names later.
                 HttpResponseMessage respo = await client.GetAsync(address + "/api/?subj=" + subject.ToLower());
+                respo.EnsureSuccessStatusCode();
                 if(respo.IsSuccessStatusCode) {
 
                     var data = await respo.Content.ReadAsStringAsync();
@@ -144,6 +146,7 @@ namespace Olevel_necta_exams {
                         // A single Database object is reused for every row, so every field is set
                         // again on each pass. Insert writes it once per pass.
                         database = new Database();
+                        databaseResponse = 0;
                         for(int k = 0; k < json.Length; k++) {
                           _paperAddress = json[k].papers.paperAddress.ToString();
                           _solnAddress = json[k].papers.solnAddress.ToString();
@@ -164,9 +167,9 @@ namespace Olevel_necta_exams {
                           database.soln2aAddress = _soln2aAddress.Replace("../../../", "");
                             databaseResponse = db.Insert(database);
                         }
-                        // Only the result of the last insert is checked here, so earlier rows that
-                        // failed do not change the outcome. An empty array skips the loop, leaving
-                        // the value from any earlier run of this method.
+                        // Only the result of the last insert is checked here; an insert that fails
+                        // throws and ends in the catch block. An empty array skips the loop and
+                        // takes the failure path.
                         if(databaseResponse == 1) {
                             // This continuation may run off the UI thread, so the dialog, the
                             // toast and the activity start are posted to the main looper.
@@ -270,6 +273,7 @@ namespace Olevel_necta_exams {
                 DetectConnection dconnection = new DetectConnection(context);
             if(dconnection.connectionState()) {
                     string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Olevel.db");
+                    db.Close();
                     db = new SQLiteConnection(dbPath, true);
                     db.CreateTable<Database>();
                     Directory.CreateDirectory(folder);
@@ -294,18 +298,22 @@ namespace Olevel_necta_exams {
                         HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(uri);
                         // This synchronous request throws on an error status before the async
                         // download starts, so an HTTP failure ends in the catch block.
-                        HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
-                        // The handlers are attached after the download starts; the completion
-                        // handler relies on the fields set above.
-                        client.DownloadFileAsync(uri, destinationPath);
+                        using HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
+                        // The handlers are attached before the download starts, since a download
+                        // that fails at once completes straight away; the completion handler relies
+                        // on the fields set above.
                         client.DownloadProgressChanged += Client_DownloadProgressChanged;
                         client.DownloadFileCompleted += Client_DownloadFileCompleted;
+                        client.DownloadFileAsync(uri, destinationPath);
                 }
                 else {
                     var handler = new Handler(Looper.MainLooper);
                     handler.Post(() => {
-                        // The "dclick" flag is reset here even though no dialog is dismissed on
-                        // this path.
+                        try {
+                            dialog.DismissAllowingStateLoss();
+                        }
+                        catch(Exception e) {
+                        }
                         sharedPref = global::Android.App.Application.Context.GetSharedPreferences("dclick", FileCreationMode.Private);
                         editsharedPref = sharedPref.Edit();
                         editsharedPref.PutBoolean("dclick", true);
@@ -348,6 +356,7 @@ namespace Olevel_necta_exams {
                 DetectConnection dconnection = new DetectConnection(context);
                 if(dconnection.connectionState()) {
                     string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Olevel.db");
+                    db.Close();
                     db = new SQLiteConnection(dbPath, true);
                     db.CreateTable<Database>();
                     Directory.CreateDirectory(folder);
@@ -358,10 +367,10 @@ namespace Olevel_necta_exams {
                     client.Encoding = Encoding.ASCII;
                     Uri uri = new Uri(address);
                     HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(uri);
-                    HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
-                    client.DownloadFileAsync(uri, destinationPath);
+                    using HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
                     client.DownloadProgressChanged += Solutionclient_DownloadProgressChanged;
                     client.DownloadFileCompleted += Solutionclient_DownloadFileCompleted;
+                    client.DownloadFileAsync(uri, destinationPath);
                 }
                 else {
                     var handler = new Handler(Looper.MainLooper);
@@ -397,8 +406,8 @@ namespace Olevel_necta_exams {
         }
 
         /// <summary>
-        /// Runs when a solution download ends. Cancellation is checked first; an error that is not
-        /// a cancellation still goes on to the update.
+        /// Runs when a solution download ends. Cancellation is checked first; a download that ended
+        /// in an error updates nothing and takes the failure path.
         /// </summary>
         private void Solutionclient_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e) {
             if(e.Cancelled) {
@@ -417,14 +426,14 @@ namespace Olevel_necta_exams {
                 });
             }
             else {
-                // The connection is checked again as a rough sign that the file arrived; no check
-                // of e.Error is made.
+                // The connection is checked again; a download that ended in an error skips the
+                // update below.
                 DetectConnection dconnection = new DetectConnection(context);
                 if(dconnection.connectionState()) {
 
                     // A column name cannot be a bound parameter, so it is joined into the SQL
                     // text, while the values are bound with "?".
-                    dbResponse = db.Execute("UPDATE papers SET "+ papercolumn + "=? WHERE subject=? AND paperYear=? ",
+                    dbResponse = e.Error != null ? 0 : db.Execute("UPDATE papers SET "+ papercolumn + "=? WHERE subject=? AND paperYear=? ",
                         paperName,
                         subject,
                         year);
@@ -530,7 +539,7 @@ namespace Olevel_necta_exams {
                     // The extra condition on the old column value means the row changes only if it
                     // still holds the server path, so a second completion for an already updated
                     // row changes 0 rows and reports failure.
-                    dbResponse = db.Execute("UPDATE papers SET " + papercolumn + "=? WHERE subject=? AND paperYear=? AND "+ papercolumn +"=?",
+                    dbResponse = e.Error != null ? 0 : db.Execute("UPDATE papers SET " + papercolumn + "=? WHERE subject=? AND paperYear=? AND "+ papercolumn +"=?",
                         paperName,
                         subject,
                         year,
@@ -600,6 +609,7 @@ namespace Olevel_necta_exams {
                 // subjectAddress names the column being asked for, and it goes into the query as
                 // it is.
                 HttpResponseMessage respo = await client.GetAsync(address + "/api/?subjName="+ subject_.ToLower() +"&year="+  paperYear_ + "&address=" + subjectAddress);
+                respo.EnsureSuccessStatusCode();
                 if(respo.IsSuccessStatusCode) {
 
                     var data = await respo.Content.ReadAsStringAsync();
@@ -688,6 +698,7 @@ namespace Olevel_necta_exams {
             client = new HttpClient();
             try {
                 HttpResponseMessage respo = await client.GetAsync(address + "/api/?subjName=" + subject_.ToLower() + "&year=" + paperYear_ + "&address=" + subjectAddress);
+                respo.EnsureSuccessStatusCode();
                 if(respo.IsSuccessStatusCode) {
 
                     var data = await respo.Content.ReadAsStringAsync();
@@ -752,11 +763,9 @@ namespace Olevel_necta_exams {
                     }
                     catch(Exception ex1) {
                     }
-                    // This failure path resets "dclick", while the other failure path in this
-                    // method resets "sclick".
-                    sharedPref = global::Android.App.Application.Context.GetSharedPreferences("dclick", FileCreationMode.Private);
+                    sharedPref = global::Android.App.Application.Context.GetSharedPreferences("sclick", FileCreationMode.Private);
                     editsharedPref = sharedPref.Edit();
-                    editsharedPref.PutBoolean("dclick", true);
+                    editsharedPref.PutBoolean("sclick", true);
                     editsharedPref.Commit();
                     Toast.MakeText(context, ex.Message.ToString(), ToastLength.Long).Show();
                 });
@@ -785,6 +794,7 @@ namespace Olevel_necta_exams {
                     intent.PutExtra("subject", subject_);
                     intent.PutExtra("paperColumn", paperColumn);
                     string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Olevel.db");
+                    db.Close();
                     db = new SQLiteConnection(dbPath, true);
                     db.CreateTable<Database>();
                     Directory.CreateDirectory(folder);
@@ -793,17 +803,24 @@ namespace Olevel_necta_exams {
                     client.Encoding = Encoding.ASCII;
                     Uri uri = new Uri(address);
                     HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(uri);
-                    HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
+                    using HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
 
-                    client.DownloadFileAsync(uri, destinationPath);
                     client.DownloadProgressChanged += Missclient_DownloadProgressChanged;
                      client.DownloadFileCompleted += Missclient_DownloadFileCompleted;
+                    client.DownloadFileAsync(uri, destinationPath);
                 }
                 else {
-                    // Unlike the other download methods, this offline path neither resets a flag
-                    // nor dismisses the dialog.
                     var handler = new Handler(Looper.MainLooper);
                     handler.Post( () => {
+                        try {
+                            dialog.DismissAllowingStateLoss();
+                        }
+                        catch(Exception ex1) {
+                        }
+                        sharedPref = global::Android.App.Application.Context.GetSharedPreferences("dclick", FileCreationMode.Private);
+                        editsharedPref = sharedPref.Edit();
+                        editsharedPref.PutBoolean("dclick", true);
+                        editsharedPref.Commit();
                         Toast.MakeText(context, "No internet connection", ToastLength.Long).Show();
                     });
                 }
@@ -852,7 +869,7 @@ namespace Olevel_necta_exams {
                 if(dconnection.connectionState()) {
                     // The update matches on subject and year only, so any earlier value in the
                     // column is replaced.
-                    dbResponse = db.Execute("UPDATE papers SET " + papercolumn + "=? WHERE subject=? AND paperYear=? ",
+                    dbResponse = e.Error != null ? 0 : db.Execute("UPDATE papers SET " + papercolumn + "=? WHERE subject=? AND paperYear=? ",
                         paperName,
                         subject,
                         year);
@@ -939,6 +956,7 @@ namespace Olevel_necta_exams {
                     intent.PutExtra("subject", subject_);
                     intent.PutExtra("paperColumn", paperColumn);
                     string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Olevel.db");
+                    db.Close();
                     db = new SQLiteConnection(dbPath, true);
                     db.CreateTable<Database>();
                     Directory.CreateDirectory(folder);
@@ -947,18 +965,23 @@ namespace Olevel_necta_exams {
                     client.Encoding = Encoding.ASCII;
                     Uri uri = new Uri(address);
                     HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(uri);
-                    HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
+                    using HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
                     // The download starts only on a 200 response. Any other success status leaves
                     // the dialog open with no handlers attached.
                     if(httpResponse.StatusCode == HttpStatusCode.OK) {
-                        client.DownloadFileAsync(uri, destinationPath);
                         client.DownloadProgressChanged += insertMissclient_DownloadProgressChanged;
                         client.DownloadFileCompleted += insertMissclient_DownloadFileCompleted;
+                        client.DownloadFileAsync(uri, destinationPath);
                     }
                 }
                 else {
                     var handler = new Handler(Looper.MainLooper);
                     handler.Post(() => {
+                        try {
+                            dialog.DismissAllowingStateLoss();
+                        }
+                        catch(Exception ex1) {
+                        }
                         sharedPref = global::Android.App.Application.Context.GetSharedPreferences("dclick", FileCreationMode.Private);
                         editsharedPref = sharedPref.Edit();
                         editsharedPref.PutBoolean("dclick", true);
@@ -1019,8 +1042,9 @@ namespace Olevel_necta_exams {
                     database.soln2rAddress = "";
                     database.paper2aAddress = papercolumn == "paper2aAddress" ? paperName : "";
                     database.soln2aAddress = "";
-                    // Insert returns the number of rows added, so 1 means the row was written.
-                    dbResponse = db.Insert(database);
+                    // Insert returns the number of rows added, so 1 means the row was written; a
+                    // download that ended in an error writes no row.
+                    dbResponse = e.Error != null ? 0 : db.Insert(database);
                     if(dbResponse == 1) {
                         var handler = new Handler(Looper.MainLooper);
                         handler.Post(() => {

@@ -72,6 +72,24 @@ namespace Tests
             File.WriteAllText(Path.Combine(server.Data, "catalogue.json"), catalogue.ToString());
         }
 
+        /// <summary>
+        /// Runs the steps while the server answers every API request with an error status.
+        /// </summary>
+        protected void WithServerError(Action steps)
+        {
+            string path = Path.Combine(server.Data, "catalogue.json");
+            string catalogue = File.ReadAllText(path);
+            File.WriteAllText(path, "{");
+            try
+            {
+                steps();
+            }
+            finally
+            {
+                File.WriteAllText(path, catalogue);
+            }
+        }
+
         protected string Screen => device.Screen();
 
         protected Database[] Rows(string subject)

@@ -160,6 +160,46 @@ namespace Tests
         }
 
         [Fact]
+        public void ServerErrorLeavesTheNextTapFree()
+        {
+            OpenYear("PHYSICS", "2017");
+            WithServerError(() =>
+            {
+                Tap("PRACTICAL 2B");
+                device.Settle();
+                Assert.DoesNotContain("-- dialog", Screen);
+            });
+            Read("PAPER");
+            Tap("MARKING");
+            WithServerError(() =>
+            {
+                Tap("Download");
+                device.Settle();
+                Assert.DoesNotContain("-- dialog", Screen);
+            });
+            Tap("Download");
+            Wait(() => Loaded("pdfview") != null);
+        }
+
+        [Fact]
+        public void FailedDownloadIsNeitherStoredNorOpened()
+        {
+            OpenYear("PHYSICS", "2017");
+            Directory.CreateDirectory(Path.Combine(Folder, "r17.pdf"));
+            Tap("PRACTICAL 2A");
+            Wait(() => device.Notices.Contains("toast: \"sorry fail to download file..\""));
+            Assert.IsType<DetailsActivity>(device.Top);
+            Assert.Equal("papers/physics/uploads/r17.pdf", Row("PHYSICS", "2017").paper2rAddress);
+            Read("PAPER");
+            Tap("MARKING");
+            Directory.CreateDirectory(Path.Combine(Folder, "s17.pdf"));
+            Tap("Download");
+            Wait(() => device.Notices.Count(n => n == "toast: \"sorry fail to download file..\"") == 2);
+            Assert.Contains("ImageButton Download", Screen);
+            Assert.Equal("papers/physics/uploads/s17.pdf", Row("PHYSICS", "2017").solnAddress);
+        }
+
+        [Fact]
         public void NameOutsideTheFolderIsRefused()
         {
             OpenYear("PHYSICS", "2016");

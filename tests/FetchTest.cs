@@ -54,7 +54,7 @@ namespace Tests
         }
 
         [Fact]
-        public void NoNetworkAndNoServerLeaveTheNextTapFree()
+        public void NoNetworkNoServerOrAServerErrorLeaveTheNextTapFree()
         {
             OpenSubjects();
             device.NetworkOn = false;
@@ -74,6 +74,12 @@ namespace Tests
             {
                 server.Server.Start();
             }
+            WithServerError(() =>
+            {
+                Tap("PHYSICS");
+                device.Settle();
+                Assert.DoesNotContain("-- dialog", Screen);
+            });
             Tap("PHYSICS");
             Wait(() => device.Top is DetailsActivity);
         }
