@@ -262,6 +262,8 @@ namespace Olevel_necta_exams
                                 frag = SupportFragmentManager.BeginTransaction();
                                 dialog = new FetchDataDialog();
                                 dialog.Show(frag, "fetch2");
+                                System.Threading.Thread downloadThread = new System.Threading.Thread(downloadpaper);
+                                downloadThread.Start();
 
                             }
                             else
@@ -273,10 +275,6 @@ namespace Olevel_necta_exams
                                 editsharedPref.Commit();
                                 Toast.MakeText(this, "No internet connection", ToastLength.Long).Show();
                             }
-                            // The download thread starts even when there is no connection; only
-                            // the dialog and the reset of the gate depend on the connection check.
-                            System.Threading.Thread downloadThread = new System.Threading.Thread(downloadpaper);
-                            downloadThread.Start();
 
 
                         }
@@ -288,6 +286,8 @@ namespace Olevel_necta_exams
                                 frag = SupportFragmentManager.BeginTransaction();
                                 dialog = new FetchDataDialog();
                                 dialog.Show(frag, "fetch2");
+                                System.Threading.Thread requestoneThread = new System.Threading.Thread(requestonePaper);
+                                requestoneThread.Start();
 
                             }
                             else
@@ -299,8 +299,6 @@ namespace Olevel_necta_exams
                                 editsharedPref.Commit();
                                 Toast.MakeText(this, "No internet connection", ToastLength.Long).Show();
                             }
-                            System.Threading.Thread requestoneThread = new System.Threading.Thread(requestonePaper);
-                            requestoneThread.Start();
 
 
                         }
@@ -348,6 +346,8 @@ namespace Olevel_necta_exams
                                 frag = SupportFragmentManager.BeginTransaction();
                                 dialog = new FetchDataDialog();
                                 dialog.Show(frag, "fetch2");
+                                System.Threading.Thread download2Thread = new System.Threading.Thread(downloadPaper2r);
+                                download2Thread.Start();
 
                             }
                             else
@@ -359,8 +359,6 @@ namespace Olevel_necta_exams
                                 editsharedPref.Commit();
                                 Toast.MakeText(this, "No internet connection", ToastLength.Long).Show();
                             }
-                            System.Threading.Thread download2Thread = new System.Threading.Thread(downloadPaper2r);
-                            download2Thread.Start();
 
                             
                         }
@@ -372,6 +370,8 @@ namespace Olevel_necta_exams
                                 frag = SupportFragmentManager.BeginTransaction();
                                 dialog = new FetchDataDialog();
                                 dialog.Show(frag, "fetch2");
+                                System.Threading.Thread request2Thread = new System.Threading.Thread(requestonePaper2r);
+                                request2Thread.Start();
 
                             }
                             else
@@ -383,8 +383,6 @@ namespace Olevel_necta_exams
                                 editsharedPref.Commit();
                                 Toast.MakeText(this, "No internet connection", ToastLength.Long).Show();
                             }
-                            System.Threading.Thread request2Thread = new System.Threading.Thread(requestonePaper2r);
-                            request2Thread.Start();
 
 
                         }
@@ -430,6 +428,8 @@ namespace Olevel_necta_exams
                                 frag = SupportFragmentManager.BeginTransaction();
                                 dialog = new FetchDataDialog();
                                 dialog.Show(frag, "fetch2");
+                                System.Threading.Thread download3Thread = new System.Threading.Thread(downloadPaper2a);
+                                download3Thread.Start();
 
                             }
                             else
@@ -441,8 +441,6 @@ namespace Olevel_necta_exams
                                 editsharedPref.Commit();
                                 Toast.MakeText(this, "No internet connection", ToastLength.Long).Show();
                             }
-                            System.Threading.Thread download3Thread = new System.Threading.Thread(downloadPaper2a);
-                            download3Thread.Start();
 
                             
                         }
@@ -454,6 +452,8 @@ namespace Olevel_necta_exams
                                 frag = SupportFragmentManager.BeginTransaction();
                                 dialog = new FetchDataDialog();
                                 dialog.Show(frag, "fetch2");
+                                System.Threading.Thread request3Thread = new System.Threading.Thread(requestonePaper2a);
+                                request3Thread.Start();
 
                             }
                             else
@@ -465,8 +465,6 @@ namespace Olevel_necta_exams
                                 editsharedPref.Commit();
                                 Toast.MakeText(this, "No internet connection", ToastLength.Long).Show();
                             }
-                            System.Threading.Thread request3Thread = new System.Threading.Thread(requestonePaper2a);
-                            request3Thread.Start();
 
 
                         }
@@ -698,7 +696,7 @@ else {
             editsharedPref.PutBoolean("dclick", true);
             editsharedPref.Commit();
             // With no saved layout state, the year list is rebuilt from the intent, which again
-            // needs all three bundles present.
+            // needs all three bundles present; the divider is added only once.
             if (yearState!=null)
             {
 
@@ -725,13 +723,22 @@ else {
                 yearRecyclerLayout = new LinearLayoutManager(this);
 
                 yearRecycler.SetLayoutManager(yearRecyclerLayout);
-                yearRecycler.AddItemDecoration(new DividerItemDecoration(this, DividerItemDecoration.Vertical));
+                if (yearRecycler.ItemDecorationCount == 0)
+                {
+                    yearRecycler.AddItemDecoration(new DividerItemDecoration(this, DividerItemDecoration.Vertical));
+                }
                 year_adapter.ItemClick += YearAdapter_ItemClick;
 
 
             }
             
             
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            db.Close();
         }
     
         /// <summary>

@@ -21,7 +21,7 @@ namespace Olevel_necta_exams
         /// dialog.
         /// </summary>
         public static void newInstance(Context context_) {
-            context = context_;
+            context = context_.ApplicationContext;
 
         }
 
@@ -55,9 +55,7 @@ namespace Olevel_necta_exams
         {
             // Dismisses before notifying, so the handler runs with the dialog already closing.
             this.Dialog.Dismiss();
-            // Raising an event with no subscribers throws, so a handler must be attached before
-            // the dialog is shown.
-            exitEvent(this,new ExitEvents("yes"));
+            exitEvent?.Invoke(this,new ExitEvents("yes"));
         }
 
         private void No_Click(object sender, System.EventArgs e)

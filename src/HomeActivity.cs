@@ -306,7 +306,7 @@ namespace Olevel_necta_exams
             editsharedPref.PutBoolean("hclick",true);
             editsharedPref.Commit();
             // When no saved state exists, the list is built again with a new adapter and layout
-            // manager; each rebuild also adds another divider decoration to the same RecyclerView.
+            // manager; the divider decoration is added to the RecyclerView only once.
             if (recyclerState != null)
             {
                 recyclerLayout.OnRestoreInstanceState(recyclerState);
@@ -318,9 +318,18 @@ namespace Olevel_necta_exams
                 recycler.SetAdapter(adapter);
                 recyclerLayout = new LinearLayoutManager(this);
                 recycler.SetLayoutManager(recyclerLayout);
-                recycler.AddItemDecoration(new DividerItemDecoration(this, 1));
+                if (recycler.ItemDecorationCount == 0)
+                {
+                    recycler.AddItemDecoration(new DividerItemDecoration(this, 1));
+                }
                 adapter.ItemClick += Adapter_ItemClick;
             }
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            db.Close();
         }
 
 

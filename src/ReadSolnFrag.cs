@@ -37,7 +37,7 @@ namespace Olevel_necta_exams {
         private LinearLayout adsunlock;
         private string offerEndTime;
 
-        public Android.Content.PM.ScreenOrientation RequestedOrientation { get; private set; }
+        public Android.Content.PM.ScreenOrientation RequestedOrientation { get => Activity.RequestedOrientation; private set => Activity.RequestedOrientation = value; }
 
         public ReadSolnFrag() {
         }

@@ -25,6 +25,11 @@ namespace Olevel_necta_exams
         {
             // The splash stays up for two seconds before moving on.
             Thread.Sleep(2000);
+            // A splash that was left or recreated while it waited does not move on.
+            if (IsFinishing || IsDestroyed)
+            {
+                return;
+            }
             StartActivity(new Intent(this, typeof(MainActivity)));
             // Finishing the splash removes it from the back stack, so pressing back from the main
             // screen does not return to it.

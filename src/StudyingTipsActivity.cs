@@ -157,8 +157,8 @@ namespace Olevel_necta_exams
 
         /// <summary>
         /// This returns the tips text for a subject index. It is stored in the tipDetails field, so
-        /// an index with no case (11, the EXTRA row) returns whatever was set on the previous call,
-        /// or null on the first call.
+        /// an index with no case returns whatever was set on the previous call, or null on the
+        /// first call.
         /// </summary>
         private string tipsInfo(int subjectPosition)
         {
@@ -236,7 +236,7 @@ namespace Olevel_necta_exams
         "such as if you should buy a lottery ticket or gamble.\n" +
         "Oh and don’t forget that it’s also important to have confidence in yourself and face the exam knowing that you have prepared properly!\n\n";
                     break;
-                // Cases 4 to 8 share the same short placeholder text.
+                // Cases 4 to 8, and 11, share the same short placeholder text.
                 case 4:
                     tipDetails = "\n\nsame as other subjects";
                     break;
@@ -277,6 +277,9 @@ namespace Olevel_necta_exams
                 "\n3: Practice for the exam with a self-assessment and test questions.\n\n" +
             "You instructor should provide you with practice questions to build your confidence before the bookkeeping course examination." +
             "In your study time, take yourself through these questions and relate them to theory learned in the classroom. Make notes next to questions you are having difficulty with and ensure you are comfortable with all questions before sitting the exam.\n\n ";
+                    break;
+                case 11:
+                    tipDetails = "\n\nsame as other subjects";
                     break;
 
 

@@ -34,7 +34,7 @@ namespace Olevel_necta_exams
         /// </summary>
         public static void newInstance(Context context_, string tip_,string subject_)
         {
-            context = context_;
+            context = context_.ApplicationContext;
             tip = tip_;
             subject = subject_;
         }
@@ -67,8 +67,7 @@ namespace Olevel_necta_exams
         public override void OnCancel(IDialogInterface dialog)
         {
             base.OnCancel(dialog);
-            // This throws if no handler has subscribed to onCancel.
-            onCancel(this, new onCncelDialog());
+            onCancel?.Invoke(this, new onCncelDialog());
         }
     }
 

@@ -72,14 +72,12 @@ namespace Olevel_necta_exams
 
         private void Cancel_Click(object sender, EventArgs e)
         {
-            // Both button handlers invoke onClick directly, so a tap throws if no subscriber is
-            // attached.
-            onClick(this, new UpdateApp("cancel"));
+            onClick?.Invoke(this, new UpdateApp("cancel"));
         }
 
         private void Update_Click(object sender, EventArgs e)
         {
-            onClick(this, new UpdateApp("update"));
+            onClick?.Invoke(this, new UpdateApp("update"));
         }
 
         public override void OnActivityCreated(Bundle savedInstanceState)

@@ -32,11 +32,13 @@ namespace Olevel_necta_exams
 
         public override bool ShouldOverrideUrlLoading(WebView view, string request)
         {
-            // The base result is discarded. The return value depends only on the URL text.
+            // The base result is discarded. A plain-http address is opened outside the app, and the
+            // return value depends only on the URL text.
             base.ShouldOverrideUrlLoading(view, request);
             
                 if (request.Contains("http://"))
                 {
+                    context.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(request)));
                     response = true;
                 }
                 else

@@ -23,5 +23,14 @@ namespace Tests
             Assert.Contains("AdView adView (banner ad)", screen);
             Assert.Equal("http://papers-server.example/", device.Preferences("server").GetString("address", ""));
         }
+
+        [Fact]
+        public void BackDuringTheSplashOpensNothing()
+        {
+            device.Launch(typeof(MainActivity).Assembly);
+            device.Back();
+            Assert.False(device.RunUntil(() => device.Top is MainActivity, 3000));
+            Assert.True(device.Ended);
+        }
     }
 }

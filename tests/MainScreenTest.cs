@@ -35,7 +35,9 @@ namespace Tests
             device.Up();
             Wait(() => device.Top is StudyingTipsActivity);
             Tap("EXTRA");
-            Assert.Contains("\"EXTRA TIPS\"", Screen);
+            string extra = Screen;
+            Assert.Contains("\"EXTRA TIPS\"", extra);
+            Assert.Contains("same as other subjects", extra);
         }
 
         [Fact]

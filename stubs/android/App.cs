@@ -34,6 +34,8 @@ namespace Android.App
         public Window Window { get; } = new Window();
         public Application Application => (Application)Android.App.Application.Context;
         public ScreenOrientation RequestedOrientation { get; set; }
+        public bool IsFinishing { get; private set; }
+        public bool IsDestroyed { get; private set; }
         public MenuInflater MenuInflater => new MenuInflater();
 
         public void SetContentView(int layoutResID)
@@ -58,6 +60,10 @@ namespace Android.App
         {
         }
 
+        protected virtual void OnDestroy()
+        {
+        }
+
         protected virtual void OnRestoreInstanceState(Bundle savedInstanceState)
         {
         }
@@ -68,7 +74,11 @@ namespace Android.App
 
         public virtual void OnBackPressed() => Finish();
 
-        public void Finish() => Device.Current.Finish(this);
+        public void Finish()
+        {
+            IsFinishing = true;
+            Device.Current.Finish(this);
+        }
 
         public void OverridePendingTransition(int enterAnim, int exitAnim)
         {
@@ -104,6 +114,12 @@ namespace Android.App
         }
 
         internal void SaveState() => OnSaveInstanceState(new Bundle());
+
+        internal void Destroy()
+        {
+            IsDestroyed = true;
+            OnDestroy();
+        }
     }
 
     public class Dialog : IDialogInterface

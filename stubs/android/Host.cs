@@ -203,6 +203,7 @@ namespace Android.Host
             bool wasTop = Top == activity;
             if (stack.Remove(activity))
             {
+                activity.Destroy();
                 Ended = stack.Count == 0;
                 if (wasTop && !Ended)
                 {

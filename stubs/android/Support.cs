@@ -285,9 +285,9 @@ namespace Android.Support.V7.Widget
         {
         }
 
-        public void AddItemDecoration(ItemDecoration decor)
-        {
-        }
+        public int ItemDecorationCount { get; private set; }
+
+        public void AddItemDecoration(ItemDecoration decor) => ItemDecorationCount++;
     }
 
     public class LinearLayoutManager : RecyclerView.LayoutManager
