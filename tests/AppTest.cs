@@ -73,16 +73,18 @@ namespace Tests
         }
 
         /// <summary>
-        /// Runs the steps while the server answers every API request with an error status.
+        /// Taps while the server answers every API request with an error status; no dialog may stay open.
         /// </summary>
-        protected void WithServerError(Action steps)
+        protected void TapWhileTheServerFails(string target)
         {
             string path = Path.Combine(server.Data, "catalogue.json");
             string catalogue = File.ReadAllText(path);
             File.WriteAllText(path, "{");
             try
             {
-                steps();
+                Tap(target);
+                device.Settle();
+                Assert.DoesNotContain("-- dialog", Screen);
             }
             finally
             {

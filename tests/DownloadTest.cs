@@ -163,20 +163,10 @@ namespace Tests
         public void ServerErrorLeavesTheNextTapFree()
         {
             OpenYear("PHYSICS", "2017");
-            WithServerError(() =>
-            {
-                Tap("PRACTICAL 2B");
-                device.Settle();
-                Assert.DoesNotContain("-- dialog", Screen);
-            });
+            TapWhileTheServerFails("PRACTICAL 2B");
             Read("PAPER");
             Tap("MARKING");
-            WithServerError(() =>
-            {
-                Tap("Download");
-                device.Settle();
-                Assert.DoesNotContain("-- dialog", Screen);
-            });
+            TapWhileTheServerFails("Download");
             Tap("Download");
             Wait(() => Loaded("pdfview") != null);
         }

@@ -74,12 +74,7 @@ namespace Tests
             {
                 server.Server.Start();
             }
-            WithServerError(() =>
-            {
-                Tap("PHYSICS");
-                device.Settle();
-                Assert.DoesNotContain("-- dialog", Screen);
-            });
+            TapWhileTheServerFails("PHYSICS");
             Tap("PHYSICS");
             Wait(() => device.Top is DetailsActivity);
         }
