@@ -43,7 +43,7 @@ namespace Olevel_necta_exams
         string address;
         private int _position;
         private Database database;
-        int[] exams_icons = {Resource.Mipmap.English, 2130837678 , Resource.Mipmap.Physics,
+        int[] exams_icons = {Resource.Mipmap.English, Resource.Drawable.paper , Resource.Mipmap.Physics,
          Resource.Mipmap.Chemistry, Resource.Mipmap.Biology, Resource.Mipmap.Commerce,
             Resource.Mipmap.Geography,Resource.Mipmap.History,Resource.Mipmap.Kiswahili,Resource.Mipmap.Mathematics,
              Resource.Mipmap.Pdf,Resource.Mipmap.Biology,Resource.Mipmap.Commerce,

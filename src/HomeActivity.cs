@@ -144,7 +144,7 @@ namespace Olevel_necta_exams
             recycler.SetAdapter(adapter);
             recyclerLayout = new LinearLayoutManager(this);
             recycler.SetLayoutManager(recyclerLayout);
-            recycler.AddItemDecoration(new DividerItemDecoration(this, 1));
+            recycler.AddItemDecoration(new DividerItemDecoration(this, DividerItemDecoration.Vertical));
             adapter.ItemClick += Adapter_ItemClick;
 
 
@@ -320,7 +320,7 @@ namespace Olevel_necta_exams
                 recycler.SetLayoutManager(recyclerLayout);
                 if (recycler.ItemDecorationCount == 0)
                 {
-                    recycler.AddItemDecoration(new DividerItemDecoration(this, 1));
+                    recycler.AddItemDecoration(new DividerItemDecoration(this, DividerItemDecoration.Vertical));
                 }
                 adapter.ItemClick += Adapter_ItemClick;
             }
