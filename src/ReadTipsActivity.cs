@@ -25,8 +25,8 @@ namespace Olevel_necta_exams {
             base.OnCreate(savedInstanceState);
             MobileAds.Initialize(this, GetString(Resource.String.app_id));
             if(savedInstanceState != null) {
-                tips = (string)savedInstanceState.GetString("tips");
-                tipstitle = (string)savedInstanceState.GetString("tipstitle");
+                tips = savedInstanceState.GetString("tips");
+                tipstitle = savedInstanceState.GetString("tipstitle");
             }
             else {
                 tips = Intent.GetStringExtra("tips");

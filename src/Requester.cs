@@ -28,8 +28,8 @@ namespace Olevel_necta_exams {
         dynamic[] json;
         string folder;
         /// <summary>
-        /// Every method that reopens the database builds this same path again, so all connections
-        /// point at the one file that later UPDATE statements change.
+        /// Every method that reopens the database uses this path, so all connections point at the
+        /// one file that later UPDATE statements change.
         /// </summary>
         string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Olevel.db");
         SQLiteConnection db;
@@ -120,7 +120,7 @@ namespace Olevel_necta_exams {
                 }
                 catch(Exception e) {
                 }
-                Toast.MakeText(context, ex.Message.ToString(), ToastLength.Long).Show();
+                Toast.MakeText(context, ex.Message, ToastLength.Long).Show();
             }
             return json;
         }
@@ -272,7 +272,6 @@ namespace Olevel_necta_exams {
           try {
                 DetectConnection dconnection = new DetectConnection(context);
             if(dconnection.connectionState()) {
-                    string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Olevel.db");
                     db.Close();
                     db = new SQLiteConnection(dbPath, true);
                     db.CreateTable<Database>();
@@ -288,7 +287,6 @@ namespace Olevel_necta_exams {
                         intent.PutExtra("paperYear", year);
                         intent.PutExtra("subject", subject);
                         intent.PutExtra("paperColumn", paperColumn);
-                        string rootPath = context.ApplicationContext.FilesDir.AbsolutePath ?? "";
                         // Throws if the name leads outside the folder; the catch below then
                         // dismisses the dialog and resets "dclick".
                         string destinationPath = ResolveInFolder(paperName);
@@ -355,7 +353,6 @@ namespace Olevel_necta_exams {
 
                 DetectConnection dconnection = new DetectConnection(context);
                 if(dconnection.connectionState()) {
-                    string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Olevel.db");
                     db.Close();
                     db = new SQLiteConnection(dbPath, true);
                     db.CreateTable<Database>();
@@ -400,7 +397,7 @@ namespace Olevel_necta_exams {
                     editsharedPref = sharedPref.Edit();
                     editsharedPref.PutBoolean("sclick", true);
                     editsharedPref.Commit();
-                    Toast.MakeText(context,e.Message.ToString(), ToastLength.Short).Show();
+                    Toast.MakeText(context,e.Message, ToastLength.Short).Show();
                 });
             }
         }
@@ -680,7 +677,7 @@ namespace Olevel_necta_exams {
                     editsharedPref = sharedPref.Edit();
                     editsharedPref.PutBoolean("dclick", true);
                     editsharedPref.Commit();
-                    Toast.MakeText(context, ex.Message.ToString(), ToastLength.Long).Show();
+                    Toast.MakeText(context, ex.Message, ToastLength.Long).Show();
                 });
             }
         }
@@ -767,7 +764,7 @@ namespace Olevel_necta_exams {
                     editsharedPref = sharedPref.Edit();
                     editsharedPref.PutBoolean("sclick", true);
                     editsharedPref.Commit();
-                    Toast.MakeText(context, ex.Message.ToString(), ToastLength.Long).Show();
+                    Toast.MakeText(context, ex.Message, ToastLength.Long).Show();
                 });
             }
         }
@@ -793,7 +790,6 @@ namespace Olevel_necta_exams {
                     intent.PutExtra("paperYear", paperYear_);
                     intent.PutExtra("subject", subject_);
                     intent.PutExtra("paperColumn", paperColumn);
-                    string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Olevel.db");
                     db.Close();
                     db = new SQLiteConnection(dbPath, true);
                     db.CreateTable<Database>();
@@ -837,7 +833,7 @@ namespace Olevel_necta_exams {
                     editsharedPref = sharedPref.Edit();
                     editsharedPref.PutBoolean("dclick", true);
                     editsharedPref.Commit();
-                    Toast.MakeText(context, ex.Message.ToString(), ToastLength.Short).Show();
+                    Toast.MakeText(context, ex.Message, ToastLength.Short).Show();
                 });
             }
         }
@@ -955,7 +951,6 @@ namespace Olevel_necta_exams {
                     intent.PutExtra("paperYear", paperYear_);
                     intent.PutExtra("subject", subject_);
                     intent.PutExtra("paperColumn", paperColumn);
-                    string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "Olevel.db");
                     db.Close();
                     db = new SQLiteConnection(dbPath, true);
                     db.CreateTable<Database>();
@@ -1002,7 +997,7 @@ namespace Olevel_necta_exams {
                     editsharedPref = sharedPref.Edit();
                     editsharedPref.PutBoolean("dclick", true);
                     editsharedPref.Commit();
-                    Toast.MakeText(context, ex.Message.ToString(), ToastLength.Short).Show();
+                    Toast.MakeText(context, ex.Message, ToastLength.Short).Show();
                 });
             }
         }
