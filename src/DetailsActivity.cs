@@ -31,7 +31,7 @@ namespace Olevel_necta_exams
         AppBarLayout appbarLayout;
         private string[] exam;
 
-        private string yearPosition;
+        private string selectedYear;
         SQLiteConnection db;
         CoordinatorLayout coordinatorLayout;
         LinearLayout linearlayout;
@@ -75,7 +75,7 @@ namespace Olevel_necta_exams
         ISharedPreferencesEditor editsharedPref, editoffer;
         string offerEndTime;
         TimeSpan span;
-        rewardsVideoListener videolisterner;
+        rewardsVideoListener videoListener;
         bool click = true;
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace Olevel_necta_exams
                 colors = savedInstanceState.GetIntArray("colors");
                 subjects = savedInstanceState.GetStringArray("subjects");
                 position = savedInstanceState.GetInt("position");
-                yearPosition = savedInstanceState.GetString("yearPosition");
+                selectedYear = savedInstanceState.GetString("yearPosition");
             }
             else
             {
@@ -199,7 +199,7 @@ namespace Olevel_necta_exams
         {
             
             yrPosition = e.Position;
-            yearPosition = years[e.Position];
+            selectedYear = years[e.Position];
             toolbarLayout.SetTitle(subjects[position] + " " + years[e.Position]);
             // The colour is chosen by year, not by subject, so colors must cover the year list as
             // well as the subject list.
@@ -238,7 +238,7 @@ namespace Olevel_necta_exams
             editsharedPref.PutBoolean("dclick", false);
             editsharedPref.Commit();
                 List<Database> allLines = db.Query<Database>("SELECT * FROM papers WHERE subject=? AND paperYear=?  ", subjects[position],
-        yearPosition);
+        selectedYear);
                // When no row exists for this subject and year, the whole paper has to be requested
                // from the server; see the else branch below.
                if(allLines.Count!=0)
@@ -503,7 +503,7 @@ else {
                 // click is passed to Requester; false marks this path, where no database row
                 // exists yet.
                 click = false;
-                paperYear_ = yearPosition;
+                paperYear_ = selectedYear;
 
                 subject_ = subjects[position];
                 if (new DetectConnection(this).connectionState())
@@ -600,7 +600,7 @@ else {
             outState.PutIntArray("icons", icons);
             outState.PutIntArray("colors", colors);
             outState.PutStringArray("subjects", subjects);
-            outState.PutString("yearPosition", yearPosition);
+            outState.PutString("yearPosition", selectedYear);
         }
         protected override void OnRestoreInstanceState(Bundle savedInstanceState)
         {

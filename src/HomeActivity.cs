@@ -148,8 +148,8 @@ namespace Olevel_necta_exams
             adapter.ItemClick += Adapter_ItemClick;
 
 
-            Android.Support.Design.Widget.FloatingActionButton flotbutton = FindViewById<Android.Support.Design.Widget.FloatingActionButton>(Resource.Id.tipFloatingButton);
-            flotbutton.Click += FloatButton_Click;
+            Android.Support.Design.Widget.FloatingActionButton floatButton = FindViewById<Android.Support.Design.Widget.FloatingActionButton>(Resource.Id.tipFloatingButton);
+            floatButton.Click += FloatButton_Click;
 
             //database
 

@@ -56,7 +56,7 @@ namespace Olevel_necta_exams
         ISharedPreferencesEditor editoffer;
         string offerEndTime, offerStartTime;
         bool onstartActivity;
-        Android.Support.V7.Widget.Toolbar toobbar1;
+        Android.Support.V7.Widget.Toolbar toolbar;
 
         protected override void OnCreate(Bundle bundle)
         {
@@ -71,17 +71,17 @@ namespace Olevel_necta_exams
             //save server address
 
             ISharedPreferences server = Android.App.Application.Context.GetSharedPreferences("server", FileCreationMode.Private);
-            ISharedPreferencesEditor servere = server.Edit();
+            ISharedPreferencesEditor serverEditor = server.Edit();
             // This runs on every launch, so the hardcoded address always replaces whatever was
             // stored before.
-            servere.PutString("address", address);
-            servere.Commit();
+            serverEditor.PutString("address", address);
+            serverEditor.Commit();
 
             //screen animations
             Window.Attributes.WindowAnimations = Resource.Style.DialogAnimation;
 
-            toobbar1 = FindViewById<Android.Support.V7.Widget.Toolbar>(Resource.Id.toolbar1);
-            SetSupportActionBar(toobbar1);
+            toolbar = FindViewById<Android.Support.V7.Widget.Toolbar>(Resource.Id.toolbar1);
+            SetSupportActionBar(toolbar);
 
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.menuicon);
@@ -89,8 +89,8 @@ namespace Olevel_necta_exams
             imageView = FindViewById<ImageView>(Resource.Id.offer_img);
 
             //floating action button
-            Android.Support.Design.Widget.FloatingActionButton flotbutton = FindViewById<Android.Support.Design.Widget.FloatingActionButton>(Resource.Id.fab);
-            flotbutton.Click += FloatButton_Click;
+            Android.Support.Design.Widget.FloatingActionButton floatButton = FindViewById<Android.Support.Design.Widget.FloatingActionButton>(Resource.Id.fab);
+            floatButton.Click += FloatButton_Click;
 
             //below:side menu declarations
 
@@ -293,9 +293,9 @@ namespace Olevel_necta_exams
         protected override void OnResume()
         {
              base.OnResume();
-            Android.Support.V7.Widget.Toolbar toobbar1 = FindViewById<Android.Support.V7.Widget.Toolbar>(Resource.Id.toolbar1);
-            SetSupportActionBar(toobbar1);
-            toobbar1.Title = "O'Level Necta Exams";
+            Android.Support.V7.Widget.Toolbar toolbar = FindViewById<Android.Support.V7.Widget.Toolbar>(Resource.Id.toolbar1);
+            SetSupportActionBar(toolbar);
+            toolbar.Title = "O'Level Necta Exams";
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.menuicon);
 

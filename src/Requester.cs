@@ -173,8 +173,8 @@ namespace Olevel_necta_exams {
                         if(databaseResponse == 1) {
                             // This continuation may run off the UI thread, so the dialog, the
                             // toast and the activity start are posted to the main looper.
-                            var runOnUiThrd = new Handler(Looper.MainLooper);
-                            runOnUiThrd.Post(() => {
+                            var uiThread = new Handler(Looper.MainLooper);
+                            uiThread.Post(() => {
 
                                 try {
                                     dialog.DismissAllowingStateLoss();

@@ -108,9 +108,9 @@ namespace Olevel_necta_exams
             adapter.ItemClick += Adapter_ItemClick;
 
             AdView mAdView = (AdView)FindViewById(Resource.Id.studyingtips_banner);
-            AdRequest adsadRequest = new AdRequest.Builder().Build();
+            AdRequest adRequest = new AdRequest.Builder().Build();
             // The banner requests its ad as soon as the screen is created.
-            mAdView.LoadAd(adsadRequest);
+            mAdView.LoadAd(adRequest);
         }
 
         /// <summary>

@@ -28,14 +28,14 @@ namespace Olevel_necta_exams
     {
         Context context;
         Intent intent;
-        IRewardedVideoAd rewardVideoads;
+        IRewardedVideoAd rewardVideoAds;
         private string unitadsId;
 
         public rewardsVideoListener(Context context,  Intent intent,IRewardedVideoAd rewardVideoAds,string unitadsId)
         {
             this.context = context;
             this.intent = intent;
-            this.rewardVideoads = rewardVideoAds;
+            this.rewardVideoAds = rewardVideoAds;
             this.unitadsId = unitadsId;
         }
 
@@ -63,7 +63,7 @@ namespace Olevel_necta_exams
             {
                 // The ad reloads before navigating because a shown rewarded ad cannot be shown
                 // again. Without this, the next call to show has nothing loaded.
-                rewardVideoads.LoadAd(unitadsId, new AdRequest.Builder().Build());
+                rewardVideoAds.LoadAd(unitadsId, new AdRequest.Builder().Build());
                 context.StartActivity(intent);
                 ((Activity)this.context).OverridePendingTransition(Resource.Animation.slide_down, 0);
             }
@@ -77,7 +77,7 @@ namespace Olevel_necta_exams
         {
             // The user left the app through the ad, so the shown ad is used up. Reloading here
             // keeps one ad ready when they come back.
-            rewardVideoads.LoadAd(unitadsId, new AdRequest.Builder().Build());
+            rewardVideoAds.LoadAd(unitadsId, new AdRequest.Builder().Build());
         }
 
         public void OnRewardedVideoAdLoaded()
