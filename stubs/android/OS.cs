@@ -44,8 +44,13 @@ namespace Android.OS
         internal void Post(Action work)
         {
             Interlocked.Increment(ref pending);
-            if (!queue.TryAdd(work))
+            try
             {
+                queue.Add(work);
+            }
+            catch (InvalidOperationException)
+            {
+                // A looper that has quit drops the work, as Android's does.
                 Interlocked.Decrement(ref pending);
             }
         }
